@@ -10,18 +10,18 @@ namespace LorveRo
 	{
 		# region Demosystem
 		public static VelriTo VELRITO=null;
-		public static string PATH_SOUNDS = ".\\DATA\\SOUNDS\\";
-		public static string PATH_MUSIC = ".\\DATA\\MUSIC\\";
-		public static string PATH_MODELS = ".\\DATA\\MODELS\\";
-		public static string PATH_GFX_TEXTURES = ".\\DATA\\GFX\\";
-		public static string PATH_GFX_GREETINGS = ".\\DATA\\GFX\\GREETINGS\\";
-		public static string PATH_SHADERS=".\\DATA\\SHADERS\\";
+		public static string PATH_SOUNDS = "./DATA/SOUNDS/";
+		public static string PATH_MUSIC = "./DATA/MUSIC/";
+		public static string PATH_MODELS = "./DATA/MODELS/";
+		public static string PATH_GFX_TEXTURES = "./DATA/GFX/";
+		public static string PATH_GFX_GREETINGS = "./DATA/GFX/GREETINGS/";
+		public static string PATH_SHADERS="./DATA/SHADERS/";
 
-		public static string PATH_SCENE01 = ".\\DATA\\GFX\\SCENE01\\";
-		public static string PATH_SCENE02 = ".\\DATA\\GFX\\SCENE02\\";
-		public static string PATH_SCENE03 = ".\\DATA\\GFX\\SCENE03\\";
-		public static string PATH_SCENE04 = ".\\DATA\\GFX\\SCENE04\\";
-		public static string PATH_SCENE05 = ".\\DATA\\GFX\\SCENE05\\";
+		public static string PATH_SCENE01 = "./DATA/GFX/SCENE01/";
+		public static string PATH_SCENE02 = "./DATA/GFX/SCENE02/";
+		public static string PATH_SCENE03 = "./DATA/GFX/SCENE03/";
+		public static string PATH_SCENE04 = "./DATA/GFX/SCENE04/";
+		public static string PATH_SCENE05 = "./DATA/GFX/SCENE05/";
 		# endregion
 
 		#region Demosynchro

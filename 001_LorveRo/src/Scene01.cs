@@ -283,7 +283,7 @@ namespace LorveRo
             Engine.DisableAlphaBlending();
 
             // Szenen-Surface beenden
-            Engine.EndScene(null, EndSceneFlags.Present);
+            Engine.EndScene(null, EndSceneFlags.None);
         }
 
         private static void InitCameraPath()
@@ -291,7 +291,7 @@ namespace LorveRo
             KeyFrame k = new KeyFrame();
 
             m_Camera.CreatePath("PATH01");
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
 
             k.Time = 0.0f;
             k.CurveRunTime = 25.0f;
@@ -303,7 +303,7 @@ namespace LorveRo
             k.P4 = new Vector3(  0.0f,  15.0f,   0.1f);
             m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
             k.Time = k.CurveRunTime;
             k.CurveRunTime = 20.0f;
             k.LookAtStart = new Vector3(0.0f, -5.0f, 0.0f);
@@ -314,7 +314,7 @@ namespace LorveRo
             k.P4 = new Vector3(  0.0f,   3.0f, -10.0f);
             m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
             k.Time = 46.0f;
             k.CurveRunTime = 5.0f;
             k.LookAtStart = new Vector3(0.0f, 3.0f, 0.0f);
@@ -325,7 +325,7 @@ namespace LorveRo
             k.P4 = new Vector3(  9.0f, -4.0f, -10.0f);
             m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
             k.Time = 51.0f;
             k.CurveRunTime = 5.0f;
             k.LookAtStart = new Vector3(0.0f, 3.0f, 0.0f);
@@ -336,7 +336,7 @@ namespace LorveRo
             k.P4 = new Vector3( 16.0f, -5.0f,  23.0f);
             m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
             k.Time = 56.0f;
             k.CurveRunTime = 5.0f;
             k.LookAtStart = new Vector3(0.0f, 3.0f, 0.0f);
@@ -347,7 +347,7 @@ namespace LorveRo
             k.P4 = new Vector3(-28.0f,-25.0f,-26.0f);
             m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
             k.Time = 61.0f;
             k.CurveRunTime = 7.0f;
             k.LookAtStart = new Vector3(0.0f,  3.0f,  0.0f);
@@ -358,7 +358,7 @@ namespace LorveRo
             k.P4 = new Vector3(  0.0f, 15.0f,   0.0f);
             m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type = KfType.Curve;
+            k.Type = (int)KeyframeType.Curved;
             k.Time = 68.0f;
             k.CurveRunTime = 3.3f;
             k.LookAtStart = new Vector3(0.0f, -400.0f, 0.1f);
@@ -376,12 +376,12 @@ namespace LorveRo
 
             m_Cube.CreatePath("PATH01");
 
-            k.Type        = KfType.Translation;
+            k.Type        = (int)KeyframeType.Straight;
             k.Time        = 0.0f;
             k.Translation = new Vector3(0.0f, -20.0f, 0.0f);
             m_Cube.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type        = KfType.Translation;
+            k.Type        = (int)KeyframeType.Straight;
             k.Time        = 25.0f;
             k.Translation = new Vector3(0.0f, 3.0f, 0.0f);
             m_Cube.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
@@ -393,22 +393,22 @@ namespace LorveRo
 
             m_Globe.CreatePath("PATH01");
 
-            k.Type        = KfType.Translation;
+            k.Type        = (int)KeyframeType.Straight;
             k.Time        = 0.0f;
             k.Translation = new Vector3(0.0f, 31.0f, 0.0f);
             m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type        = KfType.Translation;
+            k.Type        = (int)KeyframeType.Straight;
             k.Time        = 25.0f;
             k.Translation = new Vector3(0.0f, 8.0f, 0.0f);
             m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type        = KfType.Translation;
+            k.Type        = (int)KeyframeType.Straight;
             k.Time        = 68.0f;
             k.Translation = new Vector3(0.0f, 8.0f, 0.0f);
             m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
 
-            k.Type        = KfType.Translation;
+            k.Type        = (int)KeyframeType.Straight;
             k.Time        = 71.3f;
             k.Translation = new Vector3(0.0f, -372.0f, 0.0f);
             m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());

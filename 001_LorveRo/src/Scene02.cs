@@ -180,7 +180,7 @@ namespace LorveRo
 
 			Engine.DisableAlphaBlending();
 
-			Engine.EndScene(null, Engine.ENDSCENE_PRESENT);	
+			Engine.EndScene(null, EndSceneFlags.None);	
 					
 		}
 
@@ -194,7 +194,7 @@ namespace LorveRo
 			m_Camera.CreatePath("PATH01");
 			
 			//SECUENCIA 1
-			k.Type				= Path.CURVE_KEYFRAME;
+			k.Type				= (int)KeyframeType.Curved;
 			k.Time				= 71.3f;		
 			k.CurveRunTime		= 8.0f;	
 			k.LookAtStart		= new Vector3(0.0f	, 3.0f	, 0.1f);
@@ -206,7 +206,7 @@ namespace LorveRo
 			m_Camera.AddKeyFrame("PATH01", k.Clone());
 
 			//SECUENCIA 2
-			k.Type				= Path.CURVE_KEYFRAME;
+			k.Type				= (int)KeyframeType.Curved;
 			k.Time				= 79.3f;		
 			k.CurveRunTime		= 8.0f;	
 			k.LookAtStart		= new Vector3(0.0f	, 3.0f	, 0.1f);
@@ -218,7 +218,7 @@ namespace LorveRo
 			m_Camera.AddKeyFrame("PATH01", k.Clone());
 
 			//SECUENCIA 3
-			k.Type				= Path.CURVE_KEYFRAME;
+			k.Type				= (int)KeyframeType.Curved;
 			k.Time				= 87.3f;		
 			k.CurveRunTime		= 3.7f;	
 			k.LookAtStart		= new Vector3(0.0f	, 3.0f	, 0.1f);
@@ -240,12 +240,12 @@ namespace LorveRo
 			m_Globe.CreatePath("PATH02");
 			
 			//SECUENCIA 1
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 71.3f;		
 			k.Translation		= new Vector3(26f, 3f, 0f);
 			m_Globe.AddKeyFrame("PATH02", k.Clone());
 
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 73f;		
 			k.Translation		= new Vector3(0.0f	, 3.0f	, 0.0f);
 			m_Globe.AddKeyFrame("PATH02", k.Clone());
@@ -260,12 +260,12 @@ namespace LorveRo
 			m_Cube_Blue.CreatePath("PATH02");
 			
 			//SECUENCIA 1
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 71.3f;		
 			k.Translation		= new Vector3(0f, -11f, 0f);
 			m_Cube_Blue.AddKeyFrame("PATH02", k.Clone());
 
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 91.0f;		
 			k.Translation		= new Vector3(0.0f	, -80.0f	, 0.0f);
 			m_Cube_Blue.AddKeyFrame("PATH02", k.Clone());
@@ -280,12 +280,12 @@ namespace LorveRo
 			m_Cube_Pink.CreatePath("PATH03");
 			
 			//SECUENCIA 1
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 71.3f;		
 			k.Translation		= new Vector3(0f, 3, -14f);
 			m_Cube_Pink.AddKeyFrame("PATH03", k.Clone());
 
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 91.0f;		
 			k.Translation		= new Vector3(0.0f	, 3	, -73.0f);
 			m_Cube_Pink.AddKeyFrame("PATH03", k.Clone());
@@ -300,12 +300,12 @@ namespace LorveRo
 			m_Cube_Yellow.CreatePath("PATH04");
 			
 			//SECUENCIA 1
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 71.3f;		
 			k.Translation		= new Vector3(0f, 3f, 14f);
 			m_Cube_Yellow.AddKeyFrame("PATH04", k.Clone());
 
-			k.Type				= Path.TRANSLATION_KEYFRAME;
+			k.Type				= (int)KeyframeType.Straight;
 			k.Time				= 91.0f;		
 			k.Translation		= new Vector3(0.0f	, 3	, 75.0f);
 			m_Cube_Yellow.AddKeyFrame("PATH04", k.Clone());

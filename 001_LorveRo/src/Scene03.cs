@@ -91,7 +91,7 @@ namespace LorveRo
 				for(int i=-8; i<=8; ++i)
 				{
 					m_Cube.Position	= new  Vector3((float)i, 
-												(float)Math.Sin(i*12+Math.Sin(j*12)+Globals.TIME)/2.0f,
+												(float)System.Math.Sin(i*12+System.Math.Sin(j*12)+Globals.TIME)/2.0f,
 												(float)j);
 					m_Cube.World		= Matrix.Scaling(m_Cube.Size)*
 											Matrix.Translation(m_Cube.Position);
@@ -140,7 +140,7 @@ namespace LorveRo
 			m_RenderTarget.Render(Globals.TIME, false);
 			Engine.DeviceD3D.SetTexture(0, null);
 
-			Engine.EndScene(null, Engine.ENDSCENE_PRESENT);	
+			Engine.EndScene(null, EndSceneFlags.None);	
 					
 		}
 
@@ -154,7 +154,7 @@ namespace LorveRo
 			m_Camera.CreatePath("PATH01");
 			
 			//SECUENCIA 1
-			k.Type				= Path.CURVE_KEYFRAME;
+			k.Type				= (int)KeyframeType.Curved;
 			k.Time				= 91.0f;		
 			k.CurveRunTime		= 8.0f;	
 			k.LookAtStart		= new Vector3(0.1f	, 0.1f	, 0.1f);
@@ -166,7 +166,7 @@ namespace LorveRo
 			m_Camera.AddKeyFrame("PATH01", k.Clone());
 
 			//SECUENCIA 2
-			k.Type				= Path.CURVE_KEYFRAME;
+			k.Type				= (int)KeyframeType.Curved;
 			k.Time				= 99.0f;		
 			k.CurveRunTime		= 10.0f;	
 			k.LookAtStart		= new Vector3(0.1f	, 0.1f	, 0.1f);
@@ -179,7 +179,7 @@ namespace LorveRo
 
 
 			//SECUENCIA 3
-			k.Type				= Path.CURVE_KEYFRAME;
+			k.Type				= (int)KeyframeType.Curved;
 			k.Time				= 109.0f;		
 			k.CurveRunTime		= 1f;	
 			k.LookAtStart		= new Vector3(0.1f	, 0.1f	, 0.1f);

@@ -42,15 +42,15 @@ namespace LorveRo
 			
 			// Beat
 			
-			m_img01 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\SYLALIA.BMP");
-			m_img02 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\GREETS.BMP");
-			m_img03 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\RABENAUGE.BMP");
-			m_img04 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\FARBRAUSCH.BMP");
-			m_img05 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\DEVIANCE.BMP");
-			m_img06 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\ASD.BMP");
-			m_img07 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\SCOOPEX.BMP");
-			m_img08 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\CANDELA.BMP");
-			m_img09 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + @".\HAUJOBB.BMP");
+			m_img01 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "SYLALIA.BMP");
+			m_img02 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "GREETS.BMP");
+			m_img03 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "RABENAUGE.BMP");
+			m_img04 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "FARBRAUSCH.BMP");
+			m_img05 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "DEVIANCE.BMP");
+			m_img06 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "ASD.BMP");
+			m_img07 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "SCOOPEX.BMP");
+			m_img08 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "CANDELA.BMP");
+			m_img09 = ObjectScanConverter.GenerateData(Globals.PATH_GFX_GREETINGS + "HAUJOBB.BMP");
 			
 			
 			// Script		
@@ -275,7 +275,7 @@ namespace LorveRo
 			Engine.EnableAlphablending(Blend.SourceColor, Blend.BlendFactor);
 			Render2D();
 			Engine.DisableAlphaBlending();
-			Engine.EndScene(null, EndSceneFlags.SaveBackBuffer);
+			Engine.EndScene(null, EndSceneFlags.None);
 		}
 		
 		private static void InitCameraPath()
@@ -283,25 +283,25 @@ namespace LorveRo
 			KeyFrame m_key = new KeyFrame();
 			m_Camera.CreatePath("PATH01");
 			
-			m_key.Type = (int)KeyFrameTypes.Linear;
+			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 154.7f;
 			m_key.Translation = new Vector3(0, 0, - 0.4f);
 
 			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
 			
-			m_key.Type = (int)KeyFrameTypes.Linear;
+			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 159.7f;
 			m_key.Translation = new Vector3(0, 0, - 2.0f);
 
 			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
 			
-			m_key.Type = (int)KeyFrameTypes.Linear;
+			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 211.0f;
 			m_key.Translation = new Vector3(0, 0, - 2.0f);
 
 			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
 			
-			m_key.Type = (int)KeyFrameTypes.Linear;
+			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 223.0f;
 			m_key.Translation = new Vector3(0, 0, - 500.0f);
 
@@ -321,7 +321,7 @@ namespace LorveRo
 					m_img01[i].CreatePath("PATH01");
 	
 					m_img01[i].Key               = new KeyFrame();
-					m_img01[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img01[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img01[i].Key.Time          = 154.7f;
 					m_img01[i].Key.CurveRunTime  = 2.0f;
 					m_img01[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -339,7 +339,7 @@ namespace LorveRo
 					m_img02[i].CreatePath("PATH01");
 	
 					m_img02[i].Key               = new KeyFrame();
-					m_img02[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img02[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img02[i].Key.Time          = 158.7f;
 					m_img02[i].Key.CurveRunTime  = 2.0f;
 					m_img02[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -357,7 +357,7 @@ namespace LorveRo
 					m_img03[i].CreatePath("PATH01");
 	
 					m_img03[i].Key               = new KeyFrame();
-					m_img03[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img03[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img03[i].Key.Time          = 162.7f;
 					m_img03[i].Key.CurveRunTime  = 2.0f;
 					m_img03[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -375,7 +375,7 @@ namespace LorveRo
 					m_img04[i].CreatePath("PATH01");
 	
 					m_img04[i].Key               = new KeyFrame();
-					m_img04[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img04[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img04[i].Key.Time          = 166.7f;
 					m_img04[i].Key.CurveRunTime  = 2.0f;
 					m_img04[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -393,7 +393,7 @@ namespace LorveRo
 					m_img05[i].CreatePath("PATH01");
 	
 					m_img05[i].Key               = new KeyFrame();
-					m_img05[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img05[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img05[i].Key.Time          = 170.7f;
 					m_img05[i].Key.CurveRunTime  = 2.0f;
 					m_img05[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -411,7 +411,7 @@ namespace LorveRo
 					m_img06[i].CreatePath("PATH01");
 	
 					m_img06[i].Key               = new KeyFrame();
-					m_img06[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img06[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img06[i].Key.Time          = 174.7f;
 					m_img06[i].Key.CurveRunTime  = 2.0f;
 					m_img06[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -428,7 +428,7 @@ namespace LorveRo
 					m_img07[i].CreatePath("PATH01");
 	
 					m_img07[i].Key               = new KeyFrame();
-					m_img07[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img07[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img07[i].Key.Time          = 178.7f;
 					m_img07[i].Key.CurveRunTime  = 2.0f;
 					m_img07[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -446,7 +446,7 @@ namespace LorveRo
 					m_img08[i].CreatePath("PATH01");
 	
 					m_img08[i].Key               = new KeyFrame();
-					m_img08[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img08[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img08[i].Key.Time          = 182.7f;
 					m_img08[i].Key.CurveRunTime  = 2.0f;
 					m_img08[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));
@@ -463,7 +463,7 @@ namespace LorveRo
 					m_img09[i].CreatePath("PATH01");
 	
 					m_img09[i].Key               = new KeyFrame();
-					m_img09[i].Key.Type          = (int)KeyFrameTypes.Spline;
+					m_img09[i].Key.Type          = (int)KeyframeType.Curved;
 					m_img09[i].Key.Time          = 186.7f;
 					m_img09[i].Key.CurveRunTime  = 2.0f;
 					m_img09[i].Key.P1 = new Vector3(Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30.0f, 30.0f), Engine.RandomFloat(-30, -10));

@@ -183,7 +183,7 @@ namespace LorveRo {
 			if(LoadRessourcesLoader()) {
 
 				// Eingabegeräte initialisieren (Tastatur)
-				Globals.INPUT_KEYBOARD = new Tron.Input(this.Handle, Tron.InputDeviceType.Keyboard);
+				Globals.INPUT_KEYBOARD = new Tron.Input(this.Handle, Tron.InputDeviceType.KEYBOARD);
 
 				// Projektionsmatrix erstellen
 				Tron.Engine.ProjectionMatrix = Microsoft.DirectX.Matrix.PerspectiveFovLH((float)1.185, 1.3f, 0.05f, 1000.0f);
@@ -207,7 +207,7 @@ namespace LorveRo {
 					m_Render.Position = new Microsoft.DirectX.Vector2(400,300);
 					m_Render.Render(Globals.TIME);
 
-					Tron.Engine.EndScene();
+					Tron.Engine.EndScene(null, Tron.EndSceneFlags.None);
 
 					// ermöglicht Eventhandling
 					System.Windows.Forms.Application.DoEvents();

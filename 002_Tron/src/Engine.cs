@@ -17,8 +17,8 @@ namespace Tron
 		private static Control m_RenderTarget = null; 
 		private static Camera m_ActiveCamera = null; 
 		private static System.Random m_Rnd = null; 
-		private static Sprite m_UpperCinemaLine = null; 
-		private static Sprite m_BottomCinemaLine = null; 
+		private static Microsoft.DirectX.Direct3D.Sprite m_UpperCinemaLine = null; 
+		private static Microsoft.DirectX.Direct3D.Sprite m_BottomCinemaLine = null; 
 		private static Texture m_CinemaTexture = null; 
 		private static float m_CinemaBorderHeight = 0.0f; 
 		private static Hashtable m_Lights = new Hashtable(); 
@@ -290,10 +290,10 @@ namespace Tron
 				{ 
 					m_UpperCinemaLine.Begin(SpriteFlags.None); 
 					m_UpperCinemaLine.Draw(m_CinemaTexture, 
-						new Rectangle(0, 0, m_RenderTarget.Width, (int)m_CinemaBorderHeight), 
+						new System.Drawing.Rectangle(0, 0, m_RenderTarget.Width, (int)m_CinemaBorderHeight), 
 						new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 0.0f, 0.0f), Color.White); 
 					m_UpperCinemaLine.Draw(m_CinemaTexture, 
-						new Rectangle(0, 0, m_RenderTarget.Width, (int)m_CinemaBorderHeight), 
+						new System.Drawing.Rectangle(0, 0, m_RenderTarget.Width, (int)m_CinemaBorderHeight), 
 						new Vector3(0.0f, 0.0f, 0.0f), 
 						new Vector3(0.0f, m_RenderTarget.Height - m_CinemaBorderHeight, 0.0f), Color.Black); 
 					m_UpperCinemaLine.End(); 

@@ -135,7 +135,7 @@ namespace Tron
 			current = ( KeyFrame ) keys[currentIndex];
 			switch ( current.Type )
 			{
-				case ( int  ) KeyFrame.Types.LINEAR:
+				case ( int  ) KeyframeType.Straight:
 				{
 					nextIndex = ( currentIndex == keys.Count - 1 ? currentIndex : currentIndex + 1 );
 					next = ( KeyFrame ) keys[nextIndex];
@@ -159,7 +159,7 @@ namespace Tron
 					m_World = Microsoft.DirectX.Matrix.Scaling( Size ) * rotY * rot * transF;
 					return m_World;
 				}
-				case ( int  ) KeyFrame.Types.CURVE:
+				case ( int  ) KeyframeType.Curved:
 				{
 					deltaT = ( int ) ( current.Time + current.CurveRunTime - current.Time );
 					if( deltaT == 0 )

@@ -20,7 +20,7 @@ namespace Tron
 				new int[] {mesh.NumberVertices});
 
 			for(int i = 0; i < mesh.NumberVertices; i++)
-				verts[i].Position.Z = (float)(Math.Sin(verts[i].Position.X * turbulence + Math.Sin(verts[i].Position.Y * turbulence) + (time))) * speed;
+				verts[i].Position.Z = (float)(System.Math.Sin(verts[i].Position.X * turbulence + System.Math.Sin(verts[i].Position.Y * turbulence) + (time))) * speed;
 
 			mesh.SetVertexBufferData(verts, LockFlags.DoNotWait);
 			mesh.VertexBuffer.Unlock();
@@ -35,7 +35,7 @@ namespace Tron
 				new int[] {mesh.NumberVertices});
 
 			for(int i = 0; i < mesh.NumberVertices; i++)
-				verts[i].Position.Z = (float)(Math.Sin((i + time * turbulence))) * speed;
+				verts[i].Position.Z = (float)(System.Math.Sin((i + time * turbulence))) * speed;
 
 			mesh.SetVertexBufferData(verts, LockFlags.DoNotWait);
 			mesh.VertexBuffer.Unlock();

@@ -34,7 +34,7 @@ namespace Tron
 		{
 			if( m_Font != null )
 			{
-			m_Font.DrawText( null, text, new Rectangle( x,y,
+			m_Font.DrawText( null, text, new System.Drawing.Rectangle( x,y,
 					Engine.RenderTarget.Width,
 					Engine.RenderTarget.Height ),
 				DrawTextFormat.NoClip | DrawTextFormat.Left, color );

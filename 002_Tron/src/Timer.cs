@@ -7,11 +7,17 @@ namespace Tron
 	{
 		// high resolution counters
 		
-		[DllImport( "kernel32" )]
-		private static extern bool QueryPerformanceFrequency( ref long Frequency );
+		private static bool QueryPerformanceFrequency( ref long Frequency )
+		{
+			Frequency = System.Diagnostics.Stopwatch.Frequency;
+			return System.Diagnostics.Stopwatch.IsHighResolution;
+		}
 
-		[DllImport( "kernel32" )]
-		private static extern bool QueryPerformanceCounter( ref long Count );
+		private static bool QueryPerformanceCounter( ref long Count )
+		{
+			Count = System.Diagnostics.Stopwatch.GetTimestamp();
+			return true;
+		}
 		
 		private static bool m_Initialized;
 		private static long m_LastTime;
