@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -56,6 +57,20 @@ static class Gui
 		Globals.Init();
 		Engine.InitD3D(800, 600, Globals.VELRITO, false);
 		Globals.VELRITO.Run(221.0f);
+	}
+
+	// Sends a key's down or up message to the window, as the keyboard does.
+	public static void Key(Control window, Keys key, bool down)
+	{
+		object[] message = { Message.Create(window.Handle, down ? 0x100 : 0x101, (IntPtr)(int)key, IntPtr.Zero) };
+		typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, message);
+	}
+
+	// A private static field of a demo class.
+	public static T Demo<T>(string type, string field)
+	{
+		return (T)typeof(Globals).Assembly.GetType("LorveRo." + type)
+			.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	}
 
 	// Closes the modal window that the code under test opens, once it shows.

@@ -248,7 +248,7 @@ namespace LorveRo {
 					Scene05.Render();
 			}
 
-			if(Globals.TIME >= 154.7){
+			if(Globals.TIME >= 154.7f){
 				// From 223 on no scene draws, and Run ends at that same value.
 				if(Globals.TIME < 223.0) 
 					Scene06.Render();
