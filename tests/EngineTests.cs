@@ -116,7 +116,7 @@ public class EngineTests
 			try
 			{
 				PointLight point = new PointLight { Position = V(1, 2, 3) };
-				SpotLight spot = new SpotLight();
+				SpotLight spot = new SpotLight { Diffuse = Color.Red };
 				Engine.AddLight("POINT", point);
 				Engine.AddLight("SPOT", spot);
 				Engine.AddLight("DIRECTIONAL", new DirectionalLight { Enable = false, Direction = V(0, -1, 0) });
@@ -130,6 +130,7 @@ public class EngineTests
 				Assert.False(device.Enabled);
 				DemoTests.Near(V(0, -1, 0), device.Direction);
 				Assert.Equal(60.0f, lights.Single(l => l.Type == LightType.Spot).OuterConeAngle);
+				Assert.Equal(Color.Red.ToArgb(), lights.Single(l => l.Type == LightType.Spot).Diffuse.ToArgb());
 				Assert.Null(Engine.GetLight("OTHER"));
 
 				Engine.RemoveLight("POINT");
@@ -169,11 +170,12 @@ public class EngineTests
 		Gui.Run(() =>
 		{
 			string folder = TempFolder();
-			File.Copy("DATA/GFX/FILM.JPG", Path.Combine(folder, "A.JPG"));
-			File.Copy("DATA/GFX/GREETINGS/ASD.BMP", Path.Combine(folder, "b.bmp"));
+			new Bitmap(2, 1).Save(Path.Combine(folder, "02.png"), ImageFormat.Png);
+			new Bitmap(3, 1).Save(Path.Combine(folder, "03.BMP"), ImageFormat.Bmp);
+			new Bitmap(1, 1).Save(Path.Combine(folder, "01.jpg"), ImageFormat.Jpeg);
 			File.WriteAllText(Path.Combine(folder, "NOTES.TXT"), "not an image");
 			ResMan.LoadTextureSequence("SEQUENCE", folder);
-			Assert.Equal(2, ResMan.GetTextureSequence("SEQUENCE").Count);
+			Assert.Equal(new[] { 1, 2, 3 }, ResMan.GetTextureSequence("SEQUENCE").Cast<D3D.Texture>().Select(t => Private<Bitmap>(t, "Bitmap").Width));
 			System.Exception error = Assert.Throws<System.Exception>(() => ResMan.LoadTextureSequence("MISSING", Path.Combine(folder, "NONE")));
 			Assert.Equal("Path for TextureSequence does not exist!", error.Message);
 		});
@@ -404,6 +406,8 @@ public class EngineTests
 			Assert.Equal(held, music.Pos);
 			music.Continue();
 			Assert.InRange(music.Pos, 0f, 0.5f);
+			music.Pos = 100;
+			Assert.InRange(music.Pos, 100f, 100.5f);
 			music.Dispose();
 		});
 	}

@@ -368,7 +368,7 @@ namespace Tron
 		/***** DISPLAY ****/
 		public static void HideCursor() 
 		{ 
-			Tron.Engine.RenderTarget.Cursor.Dispose(); 
+			Tron.Engine.RenderTarget.Cursor = new Cursor(typeof(Engine), "Blank.cur"); 
 		} 
 
 		/***** FACADE *****/

@@ -19,7 +19,7 @@ namespace Tron
 		public float Pos
 		{
 			get{ m_Pos = (float)m_Stream.CurrentPosition; return m_Pos; }
-			set { m_Pos = value; }
+			set { m_Pos = value; m_Stream.CurrentPosition = value; }
 		}
 		public Audio Stream
 		{

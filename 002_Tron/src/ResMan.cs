@@ -123,6 +123,7 @@ namespace Tron
 			if(Directory.Exists(path))
 			{
 				string[] fileNames = Directory.GetFiles(path);
+				Array.Sort(fileNames, StringComparer.OrdinalIgnoreCase);
 				
 				foreach(string file in fileNames)
 				{

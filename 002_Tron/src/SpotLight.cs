@@ -85,6 +85,7 @@ namespace Tron
 		{ 
 			m_Light.Type = this.Type; 
 			m_Light.Ambient = this.Ambient; 
+			m_Light.Diffuse = this.Diffuse; 
 			m_Light.Attenuation0 = this.Attenuation0; 
 			m_Light.Attenuation1 = this.Attenuation1; 
 			m_Light.Attenuation2 = this.Attenuation2; 
