@@ -287,6 +287,7 @@ namespace Microsoft.DirectX.Direct3D
 	{
 		public Font(Device device, System.Drawing.Font font) { }
 		public void DrawText(Sprite sprite, string text, Rectangle rect, DrawTextFormat format, Color color) { }
+		public void Dispose() { }
 	}
 
 	public static class CustomVertex

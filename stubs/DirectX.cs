@@ -46,9 +46,9 @@ namespace Microsoft.DirectX
 		public float M31, M32, M33, M34;
 		public float M41, M42, M43, M44;
 
-		static Matrix Identity()
+		public static Matrix Identity
 		{
-			return new Matrix { M11 = 1, M22 = 1, M33 = 1, M44 = 1 };
+			get { return new Matrix { M11 = 1, M22 = 1, M33 = 1, M44 = 1 }; }
 		}
 
 		public static Matrix operator *(Matrix a, Matrix b)
@@ -79,7 +79,7 @@ namespace Microsoft.DirectX
 
 		public static Matrix Translation(Vector3 v)
 		{
-			Matrix m = Identity();
+			Matrix m = Identity;
 			m.M41 = v.X; m.M42 = v.Y; m.M43 = v.Z;
 			return m;
 		}
@@ -92,7 +92,7 @@ namespace Microsoft.DirectX
 		public static Matrix RotationX(float angle)
 		{
 			float c = (float)Math.Cos(angle), s = (float)Math.Sin(angle);
-			Matrix m = Identity();
+			Matrix m = Identity;
 			m.M22 = c; m.M23 = s; m.M32 = -s; m.M33 = c;
 			return m;
 		}
@@ -100,7 +100,7 @@ namespace Microsoft.DirectX
 		public static Matrix RotationY(float angle)
 		{
 			float c = (float)Math.Cos(angle), s = (float)Math.Sin(angle);
-			Matrix m = Identity();
+			Matrix m = Identity;
 			m.M11 = c; m.M13 = -s; m.M31 = s; m.M33 = c;
 			return m;
 		}
@@ -108,7 +108,7 @@ namespace Microsoft.DirectX
 		public static Matrix RotationZ(float angle)
 		{
 			float c = (float)Math.Cos(angle), s = (float)Math.Sin(angle);
-			Matrix m = Identity();
+			Matrix m = Identity;
 			m.M11 = c; m.M12 = s; m.M21 = -s; m.M22 = c;
 			return m;
 		}
@@ -118,7 +118,7 @@ namespace Microsoft.DirectX
 		{
 			Vector3 n = Vector3.Normalize(axis);
 			float c = (float)Math.Cos(angle), s = (float)Math.Sin(angle), t = 1 - c;
-			Matrix m = Identity();
+			Matrix m = Identity;
 			m.M11 = t * n.X * n.X + c;       m.M12 = t * n.X * n.Y + s * n.Z; m.M13 = t * n.X * n.Z - s * n.Y;
 			m.M21 = t * n.X * n.Y - s * n.Z; m.M22 = t * n.Y * n.Y + c;       m.M23 = t * n.Y * n.Z + s * n.X;
 			m.M31 = t * n.X * n.Z + s * n.Y; m.M32 = t * n.Y * n.Z - s * n.X; m.M33 = t * n.Z * n.Z + c;

@@ -86,9 +86,9 @@ public class DemoTests
 			globe.FollowPath(68f, "PATH01");
 			Near(new Vector3(0, 8, 0), globe.Position);
 
-			Gui.Demo<Model>("Scene02", "m_Cube_Blue").FollowPath(80.8f, "PATH02");
+			Gui.Demo<Model>("Scene02", "m_Cube_Blue").FollowPath(81.15f, "PATH02");
 			Near(new Vector3(0, -45.5f, 0), Gui.Demo<Model>("Scene02", "m_Cube_Blue").Position);
-			Gui.Demo<Model>("Scene02", "m_Cube_Pink").FollowPath(80.8f, "PATH03");
+			Gui.Demo<Model>("Scene02", "m_Cube_Pink").FollowPath(81.15f, "PATH03");
 			Near(new Vector3(0, 3, -43.5f), Gui.Demo<Model>("Scene02", "m_Cube_Pink").Position);
 			Gui.Demo<Model>("Scene02", "m_Cube_Yellow").FollowPath(91f, "PATH04");
 			Near(new Vector3(0, 3, 75), Gui.Demo<Model>("Scene02", "m_Cube_Yellow").Position);

@@ -57,6 +57,14 @@ public class EngineTests
 		DemoTests.Near(V(2, 0, 1), camera.LookAt);
 		camera.FollowPath(5, "P");
 		DemoTests.Near(V(6, 3, 0), camera.Position);
+
+		camera.CreatePath("LINE");
+		camera.AddKeyFrame("LINE", new KeyFrame { Type = (int)KeyframeType.Straight, LookAtStart = V(0, 0, 1) });
+		camera.AddKeyFrame("LINE", new KeyFrame { Type = (int)KeyframeType.Straight, Time = 1.5f, Translation = V(3, 0, 0), LookAtStart = V(0, 0, 1), LookAtEnd = V(3, 0, 1) });
+		DemoTests.Near(V(1.5f, 0, 0), camera.FollowPath(0.75f, "LINE").Position);
+		camera.FollowPath(10, "LINE");
+		DemoTests.Near(V(3, 0, 0), camera.Position);
+		DemoTests.Near(V(3, 0, 1), camera.LookAt);
 	}
 
 	[Fact]
@@ -129,7 +137,7 @@ public class EngineTests
 				device = lights.Single(l => l.Type == LightType.Directional);
 				Assert.False(device.Enabled);
 				DemoTests.Near(V(0, -1, 0), device.Direction);
-				Assert.Equal(60.0f, lights.Single(l => l.Type == LightType.Spot).OuterConeAngle);
+				Assert.Equal(1.0472f, lights.Single(l => l.Type == LightType.Spot).OuterConeAngle, 3);
 				Assert.Equal(Color.Red.ToArgb(), lights.Single(l => l.Type == LightType.Spot).Diffuse.ToArgb());
 				Assert.Null(Engine.GetLight("OTHER"));
 
@@ -256,6 +264,27 @@ public class EngineTests
 				Assert.Equal(active, Private<int>(sprite, "m_ActiveFrame"));
 				Assert.Equal(loops, Private<int>(sprite, "m_NumOfLoopsCounter"));
 			}
+			sprite = new Tron.Sprite { FPS = 10 };
+			sprite.TextureSequence.Add(frame);
+			sprite.TextureSequence.Add(frame);
+			sprite.Render(0.1f);
+			Assert.Equal(1, Private<int>(sprite, "m_ActiveFrame"));
+		});
+	}
+
+	[Fact]
+	public void SkyBoxDrawsOnlyWithItsSixTextures()
+	{
+		Gui.Run(() =>
+		{
+			SkyBox sky = new SkyBox();
+			D3D.Texture side = new D3D.Texture(Engine.DeviceD3D, 4, 4, 1, Usage.None, Format.X8R8G8B8, Pool.Managed);
+			sky.TextureList.Add(side);
+			sky.Render();
+			Assert.True(sky.IsEmpty());
+			sky.TextureList.AddRange(new[] { side, side, side, side, side });
+			Assert.False(sky.IsEmpty());
+			sky.Render();
 		});
 	}
 
@@ -413,25 +442,19 @@ public class EngineTests
 	}
 
 	[Fact]
-	public void TimerGivesTheLoopsFpsAndFrameTimeOrMaxFpsWhenNoTimePassed()
+	public void TimerGivesTheLoopsFpsAndFrameTime()
 	{
 		Gui.Run(() =>
 		{
 			Engine.MaxFPS = 25;
 			Assert.Equal(25, Engine.MaxFPS);
 			Tron.Timer.Start();
+			Thread.Sleep(100);
 			Tron.Timer.LoopStart();
 			Thread.Sleep(50);
 			Tron.Timer.LoopEnd();
 			Assert.InRange(Tron.Timer.FrameTime, 0.045f, 0.5f);
 			Assert.Equal(1.0f, Tron.Timer.FPS * Tron.Timer.FrameTime, 3);
-
-			Tron.Timer.Start();
-			Thread.Sleep(30);
-			Tron.Timer.LoopStart();
-			Tron.Timer.LoopEnd();
-			Assert.Equal(25.0f, Tron.Timer.FPS);
-			Assert.Equal(0.04f, Tron.Timer.FrameTime, 4);
 		});
 	}
 

@@ -530,7 +530,7 @@ namespace LorveRo
             }
             if(Globals.TIME >= 06.5f)
             {
-                m_TextSinus.Position = new Vector2(m_TextScripts.Position.X - 0.4f, 0.0f);
+                m_TextSinus.Position = new Vector2(m_TextSinus.Position.X - 0.4f, 0.0f);
                 m_TextSinus.Fade(Globals.TIME);
             }
             if(Globals.TIME >= 07.0f)

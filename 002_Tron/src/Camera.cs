@@ -301,8 +301,8 @@ namespace Tron
 
 			int firstKeyIndex = 0;
 			int nextKeyIndex = 0;
-			int timeInterval = 0;
-			int timeIntervalCurve = 0;
+			float timeInterval = 0;
+			float timeIntervalCurve = 0;
 			float lerpTime = 0;
 			float lerpTimeCurve = 0;
 
@@ -324,11 +324,13 @@ namespace Tron
 
 				KeyFrame nextKey = (KeyFrame)keyFrames[nextKeyIndex]; //set second key (either next or the same for the last key)
 
-				timeInterval = (int)(nextKey.Time - firstKey.Time); // set the time interval between keys depending on whether its the last key
+				timeInterval = nextKey.Time - firstKey.Time; // set the time interval between keys depending on whether its the last key
 				if(timeInterval == 0)
 					timeInterval = 1;
 
 				lerpTime = (time - firstKey.Time) / timeInterval; // calibrate time primer for reaching key position without overshooting
+				if(lerpTime > 1) // hold at the last key
+					lerpTime = 1;
 
 				newPosition = nextKey.Translation - firstKey.Translation; // apply time primer to approach key position incrementally
 				newPosition *= lerpTime;
@@ -349,13 +351,13 @@ namespace Tron
 				if(time > firstKey.Time + firstKey.CurveRunTime) // stop at the key position
 					return this;
 
-				timeInterval = (int)(firstKey.Time + firstKey.CurveRunTime - firstKey.Time); // set the time interval between keys depending on whether its the last key
+				timeInterval = firstKey.Time + firstKey.CurveRunTime - firstKey.Time; // set the time interval between keys depending on whether its the last key
 				if(timeInterval == 0)
 					timeInterval = 1;
 
 				lerpTime = (time - firstKey.Time) / timeInterval;// calibrate time primer for reaching key position without overshooting
 
-				timeIntervalCurve = (int)firstKey.CurveRunTime;
+				timeIntervalCurve = firstKey.CurveRunTime;
 				if(timeIntervalCurve == 0)
 					timeIntervalCurve = 1;
 

@@ -168,6 +168,7 @@ namespace Tron
 							DeviceD3D.Lights[i].Enabled = true; 
 						else 
 							DeviceD3D.Lights[i].Enabled = false; 
+						DeviceD3D.Lights[i].Update(); 
 						break; 
 
 					case "Tron.DirectionalLight": 
@@ -177,6 +178,7 @@ namespace Tron
 							DeviceD3D.Lights[i].Enabled = true; 
 						else 
 							DeviceD3D.Lights[i].Enabled = false; 
+						DeviceD3D.Lights[i].Update(); 
 						break; 
 
 					case "Tron.SpotLight": 
@@ -186,6 +188,7 @@ namespace Tron
 							DeviceD3D.Lights[i].Enabled = true; 
 						else 
 							DeviceD3D.Lights[i].Enabled = false; 
+						DeviceD3D.Lights[i].Update(); 
 						break; 
 
 					default: 
@@ -255,8 +258,8 @@ namespace Tron
 
 		public static void SetFilterAnisotropic(int stage) 
 		{ 
-			DeviceD3D.SetSamplerState(stage, SamplerStageStates.MinFilter, 2); 
-			DeviceD3D.SetSamplerState(stage, SamplerStageStates.MagFilter, 2); 
+			DeviceD3D.SetSamplerState(stage, SamplerStageStates.MinFilter, 3); 
+			DeviceD3D.SetSamplerState(stage, SamplerStageStates.MagFilter, 3); 
 			DeviceD3D.SetSamplerState(stage, SamplerStageStates.MipFilter, 2); 
 			DeviceD3D.SetSamplerState(stage, SamplerStageStates.MaxAnisotropy, 
 									  DeviceD3D.DeviceCaps.MaxAnisotropy); 
@@ -411,7 +414,7 @@ namespace Tron
 
 		public static void DeactivateEnvironmentMapping(int textureStage) 
 		{ 
-			DeviceD3D.SetTextureStageState(textureStage, TextureStageStates.TexCoordIndex, 65536); 
+			DeviceD3D.SetTextureStageState(textureStage, TextureStageStates.TexCoordIndex, 0); 
 			DeviceD3D.SetTextureStageState(textureStage, TextureStageStates.TextureTransformFlags, 0);//transformflags.Disable 
 		} 
 	} 

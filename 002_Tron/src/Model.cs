@@ -96,6 +96,8 @@ namespace Tron
 						//Texture setzen
 						Engine.DeviceD3D.SetTexture(0, this.m_Textures[i]);
 					}
+					else
+						Engine.DeviceD3D.SetTexture(0, null);
 					
 					//Material setzen
 					Engine.DeviceD3D.Material = this.m_Materials[i];

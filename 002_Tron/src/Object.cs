@@ -125,7 +125,7 @@ namespace Tron
 			KeyFrame next;
 			int currentIndex = 0;
 			int nextIndex = 0;
-			int deltaT = 0;
+			float deltaT = 0;
 			float t = 0;
 			for( int i=0;i<keys.Count;i++ )
 			{
@@ -139,7 +139,7 @@ namespace Tron
 				{
 					nextIndex = ( currentIndex == keys.Count - 1 ? currentIndex : currentIndex + 1 );
 					next = ( KeyFrame ) keys[nextIndex];
-					deltaT = ( int ) ( next.Time - current.Time );
+					deltaT = next.Time - current.Time;
 					if( deltaT == 0 )
 						deltaT = 1;
 					t = ( time - current.Time ) / deltaT;
@@ -161,7 +161,7 @@ namespace Tron
 				}
 				case ( int  ) KeyframeType.Curved:
 				{
-					deltaT = ( int ) ( current.Time + current.CurveRunTime - current.Time );
+					deltaT = current.Time + current.CurveRunTime - current.Time;
 					if( deltaT == 0 )
 						deltaT = 1;
 					t = ( time - current.Time ) / deltaT;

@@ -17,7 +17,7 @@ namespace Tron
 
         private static VertexBuffer m_VB = null;
         private static Texture m_Texture = null;
-        private static Microsoft.DirectX.Matrix m_World = new Microsoft.DirectX.Matrix();
+        private static Microsoft.DirectX.Matrix m_World = Microsoft.DirectX.Matrix.Identity;
 
         public static Microsoft.DirectX.Matrix World
         {

@@ -45,12 +45,15 @@ namespace Tron
 		public static void LoadTexture( string name, string file)
 		{
 			Texture tex = null;
-			tex = new Texture(Engine.DeviceD3D, new Bitmap(file), Usage.None, Pool.Managed);
+			using(Bitmap bitmap = new Bitmap(file))
+				tex = new Texture(Engine.DeviceD3D, bitmap, Usage.None, Pool.Managed);
 			
 			if(!m_Textures.ContainsKey(name))
 			{
 				m_Textures.Add(name, tex);
 			}
+			else
+				tex.Dispose();
 		}
 
 		///////////////////////////////////////////////////////////////////////////////////
@@ -68,6 +71,8 @@ namespace Tron
 			{
 				m_TexturesCubic.Add(name, tex);
 			}
+			else
+				tex.Dispose();
 		}
 
 		///////////////////////////////////////////////////////////////////////////////////
@@ -87,6 +92,8 @@ namespace Tron
 			{
 				m_Textures.Add(name, tex);
 			}
+			else
+				tex.Dispose();
 		}
 
 		///////////////////////////////////////////////////////////////////////////////////

@@ -295,11 +295,11 @@ namespace Tron
 		}
 		///////////////////////////////////////////////////////////////////////////////////
 		///@fn		Bool IsEmpty()
-		///@brief	Überprüft, ob für diese Skybox Texturen geladen wurden
+		///@brief	Überprüft, ob für diese Skybox die sechs Texturen geladen wurden
 		///////////////////////////////////////////////////////////////////////////////////
 		public bool IsEmpty()
 		{
-			if (this.TextureList.Capacity != 0)
+			if (this.TextureList.Count >= 6)
 				return false;
 			else
 				return true;

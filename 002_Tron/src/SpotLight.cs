@@ -76,8 +76,8 @@ namespace Tron
 			Position = new Vector3(0.0f, 0.0f, 0.0f); 
 			Direction = new Vector3(0.0f, 0.0f, 0.1f); 
 			m_FallOff = 1.0f; 
-			m_InnerConeAngle = 30.0f; 
-			m_OuterConeAngle = 60.0f; 
+			m_InnerConeAngle = Engine.DegToRad(30.0f); 
+			m_OuterConeAngle = Engine.DegToRad(60.0f); 
 			Enable = true; 
 		} 
 

@@ -134,6 +134,7 @@ namespace Tron
 		// methods
 		public override void Render(float time)
 		{
+			m_NumFrames = m_TextureSequence.Count; // textures may be added through the getter's list
 			if(m_TextureSequence.Count > 0)
 			{
 				// Continue or Stop Animation Playback

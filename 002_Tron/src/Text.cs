@@ -26,6 +26,8 @@ namespace Tron
 		{
 			if( font != null )
 			{
+				if( m_Font != null )
+					m_Font.Dispose();
 				m_Font = new Font( Engine.DeviceD3D, font );
 			}
 		}

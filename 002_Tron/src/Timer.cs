@@ -54,7 +54,7 @@ namespace Tron
 		public static void LoopEnd()
 		{
 			m_LoopEndTime = ( float ) ElapsedMilliseconds;
-			float dif = m_LoopEndTime - m_LoopStartTime;
+			float dif = m_LoopEndTime; // ElapsedMilliseconds already counts from LoopStart
 			if( dif <= 0 )
 			{
 				m_FPS = Engine.MaxFPS;

@@ -48,6 +48,7 @@ namespace Tron
 					input[index].Color = bmp.GetPixel( x,y );
 				}
 			}
+			bmp.Dispose();
 			return input;
 		}
 		
@@ -74,6 +75,7 @@ namespace Tron
 					input[index].Color = bmp.GetPixel( x,y );
 				}
 			}
+			bmp.Dispose();
 			return input;
 		}
 		
