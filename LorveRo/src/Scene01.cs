@@ -301,7 +301,7 @@ namespace LorveRo
             k.P2 = new Vector3( 12.0f,   7.0f,  -5.0f);
             k.P3 = new Vector3(  6.0f,  12.0f,   0.0f);
             k.P4 = new Vector3(  0.0f,  15.0f,   0.1f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
 
             k.Type = (int)KeyframeType.Curved;
             k.Time = k.CurveRunTime;
@@ -312,7 +312,7 @@ namespace LorveRo
             k.P2 = new Vector3( -6.0f,  12.0f,   0.0f);
             k.P3 = new Vector3(-12.0f,   7.0f,  -5.0f);
             k.P4 = new Vector3(  0.0f,   3.0f, -10.0f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
 
             k.Type = (int)KeyframeType.Curved;
             k.Time = 46.0f;
@@ -323,7 +323,7 @@ namespace LorveRo
             k.P2 = new Vector3(-27.0f,-27.0f,   5.0f);
             k.P3 = new Vector3( 22.0f,  9.0f,  28.0f);
             k.P4 = new Vector3(  9.0f, -4.0f, -10.0f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
 
             k.Type = (int)KeyframeType.Curved;
             k.Time = 51.0f;
@@ -334,7 +334,7 @@ namespace LorveRo
             k.P2 = new Vector3(-18.0f,28.0f, -19.0f);
             k.P3 = new Vector3( 27.0f,-27.0f, -24.0f);
             k.P4 = new Vector3( 16.0f, -5.0f,  23.0f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
 
             k.Type = (int)KeyframeType.Curved;
             k.Time = 56.0f;
@@ -345,7 +345,7 @@ namespace LorveRo
             k.P2 = new Vector3(-7.0f,-12.0f,   7.0f);
             k.P3 = new Vector3( 7.0f, 20.0f,  -7.0f);
             k.P4 = new Vector3(-28.0f,-25.0f,-26.0f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
 
             k.Type = (int)KeyframeType.Curved;
             k.Time = 61.0f;
@@ -356,7 +356,7 @@ namespace LorveRo
             k.P2 = new Vector3(-25.0f,-26.0f,  19.0f);
             k.P3 = new Vector3( 24.0f,  5.0f, -10.0f);
             k.P4 = new Vector3(  0.0f, 15.0f,   0.0f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
 
             k.Type = (int)KeyframeType.Curved;
             k.Time = 68.0f;
@@ -367,7 +367,7 @@ namespace LorveRo
             k.P2 = new Vector3(  0.5f,-100.0f,  0.5f);
             k.P3 = new Vector3( -0.5f,-200.0f, -0.5f);
             k.P4 = new Vector3(  0.0f,-360.0f,  0.0f);
-            m_Camera.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Camera.AddKeyFrame("PATH01", k.Clone());
         }
 
         private static void InitCubePath()
@@ -379,12 +379,12 @@ namespace LorveRo
             k.Type        = (int)KeyframeType.Straight;
             k.Time        = 0.0f;
             k.Translation = new Vector3(0.0f, -20.0f, 0.0f);
-            m_Cube.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Cube.AddKeyFrame("PATH01", k.Clone());
 
             k.Type        = (int)KeyframeType.Straight;
             k.Time        = 25.0f;
             k.Translation = new Vector3(0.0f, 3.0f, 0.0f);
-            m_Cube.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Cube.AddKeyFrame("PATH01", k.Clone());
         }
 
         private static void InitGlobePath()
@@ -396,22 +396,22 @@ namespace LorveRo
             k.Type        = (int)KeyframeType.Straight;
             k.Time        = 0.0f;
             k.Translation = new Vector3(0.0f, 31.0f, 0.0f);
-            m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Globe.AddKeyFrame("PATH01", k.Clone());
 
             k.Type        = (int)KeyframeType.Straight;
             k.Time        = 25.0f;
             k.Translation = new Vector3(0.0f, 8.0f, 0.0f);
-            m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Globe.AddKeyFrame("PATH01", k.Clone());
 
             k.Type        = (int)KeyframeType.Straight;
             k.Time        = 68.0f;
             k.Translation = new Vector3(0.0f, 8.0f, 0.0f);
-            m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Globe.AddKeyFrame("PATH01", k.Clone());
 
             k.Type        = (int)KeyframeType.Straight;
             k.Time        = 71.3f;
             k.Translation = new Vector3(0.0f, -372.0f, 0.0f);
-            m_Globe.AddKeyFrame("PATH01", (KeyFrame)k.Clone());
+            m_Globe.AddKeyFrame("PATH01", k.Clone());
         }
 
         private static void Init2D()

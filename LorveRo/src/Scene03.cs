@@ -90,9 +90,9 @@ namespace LorveRo
 			{
 				for(int i=-8; i<=8; ++i)
 				{
-					m_Cube.Position	= new  Vector3((float)i, 
+					m_Cube.Position	= new  Vector3(i, 
 												(float)System.Math.Sin(i*12+System.Math.Sin(j*12)+Globals.TIME)/2.0f,
-												(float)j);
+												j);
 					m_Cube.World		= Matrix.Scaling(m_Cube.Size)*
 											Matrix.Translation(m_Cube.Position);
 					m_Cube.Render(Globals.TIME, false);

@@ -287,25 +287,25 @@ namespace LorveRo
 			m_key.Time = 154.7f;
 			m_key.Translation = new Vector3(0, 0, - 0.4f);
 
-			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
 			
 			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 159.7f;
 			m_key.Translation = new Vector3(0, 0, - 2.0f);
 
-			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
 			
 			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 211.0f;
 			m_key.Translation = new Vector3(0, 0, - 2.0f);
 
-			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
 			
 			m_key.Type = (int)KeyframeType.Straight;
 			m_key.Time = 223.0f;
 			m_key.Translation = new Vector3(0, 0, - 500.0f);
 
-			m_Camera.AddKeyFrame("PATH01", (KeyFrame)m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
 		}
 		
 		public static void InitGreetingsPath()
@@ -329,7 +329,7 @@ namespace LorveRo
 					m_img01[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img01[i].Key.P4 = new Vector3(m_img01[i].X, m_img01[i].Y, m_img01[i].Z + m_Distance);
 					
-					m_img01[i].AddKeyFrame("PATH01", (KeyFrame)m_img01[i].Key.Clone());
+					m_img01[i].AddKeyFrame("PATH01", m_img01[i].Key.Clone());
 				}
 			}
 			
@@ -347,7 +347,7 @@ namespace LorveRo
 					m_img02[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img02[i].Key.P4 = new Vector3(m_img02[i].X, m_img02[i].Y, m_img02[i].Z + m_Distance);
 					
-					m_img02[i].AddKeyFrame("PATH01", (KeyFrame)m_img02[i].Key.Clone());
+					m_img02[i].AddKeyFrame("PATH01", m_img02[i].Key.Clone());
 				}
 			}
 			
@@ -365,7 +365,7 @@ namespace LorveRo
 					m_img03[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img03[i].Key.P4 = new Vector3(m_img03[i].X, m_img03[i].Y, m_img03[i].Z + m_Distance);
 					
-					m_img03[i].AddKeyFrame("PATH01", (KeyFrame)m_img03[i].Key.Clone());
+					m_img03[i].AddKeyFrame("PATH01", m_img03[i].Key.Clone());
 				}
 			}
 			
@@ -383,7 +383,7 @@ namespace LorveRo
 					m_img04[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img04[i].Key.P4 = new Vector3(m_img04[i].X, m_img04[i].Y, m_img04[i].Z + m_Distance);
 					
-					m_img04[i].AddKeyFrame("PATH01", (KeyFrame)m_img04[i].Key.Clone());
+					m_img04[i].AddKeyFrame("PATH01", m_img04[i].Key.Clone());
 				}
 			}
 			
@@ -401,7 +401,7 @@ namespace LorveRo
 					m_img05[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img05[i].Key.P4 = new Vector3(m_img05[i].X, m_img05[i].Y, m_img05[i].Z + m_Distance);
 					
-					m_img05[i].AddKeyFrame("PATH01", (KeyFrame)m_img05[i].Key.Clone());
+					m_img05[i].AddKeyFrame("PATH01", m_img05[i].Key.Clone());
 				}
 			}
 			
@@ -419,7 +419,7 @@ namespace LorveRo
 					m_img06[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img06[i].Key.P4 = new Vector3(m_img06[i].X, m_img06[i].Y, m_img06[i].Z + m_Distance);
 					
-					m_img06[i].AddKeyFrame("PATH01", (KeyFrame)m_img06[i].Key.Clone());
+					m_img06[i].AddKeyFrame("PATH01", m_img06[i].Key.Clone());
 				}
 			}
 			for(int i = 0; i < m_img07.Length; i++) {
@@ -436,7 +436,7 @@ namespace LorveRo
 					m_img07[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img07[i].Key.P4 = new Vector3(m_img07[i].X, m_img07[i].Y, m_img07[i].Z + m_Distance);
 					
-					m_img07[i].AddKeyFrame("PATH01", (KeyFrame)m_img07[i].Key.Clone());
+					m_img07[i].AddKeyFrame("PATH01", m_img07[i].Key.Clone());
 				}
 			}
 			
@@ -454,7 +454,7 @@ namespace LorveRo
 					m_img08[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img08[i].Key.P4 = new Vector3(m_img08[i].X, m_img08[i].Y, m_img08[i].Z + m_Distance);
 					
-					m_img08[i].AddKeyFrame("PATH01", (KeyFrame)m_img08[i].Key.Clone());
+					m_img08[i].AddKeyFrame("PATH01", m_img08[i].Key.Clone());
 				}
 			}
 			for(int i = 0; i < m_img09.Length; i++) {
@@ -471,7 +471,7 @@ namespace LorveRo
 					m_img09[i].Key.P3 = new Vector3(0.0f, 0.0f, -2.0f);
 					m_img09[i].Key.P4 = new Vector3(m_img09[i].X, m_img09[i].Y, m_img09[i].Z + m_Distance);
 					
-					m_img09[i].AddKeyFrame("PATH01", (KeyFrame)m_img09[i].Key.Clone());
+					m_img09[i].AddKeyFrame("PATH01", m_img09[i].Key.Clone());
 				}
 			}
 		}

@@ -186,7 +186,7 @@ namespace LorveRo {
 				Globals.INPUT_KEYBOARD = new Tron.Input(this.Handle, Tron.InputDeviceType.KEYBOARD);
 
 				// Projektionsmatrix erstellen
-				Tron.Engine.ProjectionMatrix = Microsoft.DirectX.Matrix.PerspectiveFovLH((float)1.185, 1.3f, 0.05f, 1000.0f);
+				Tron.Engine.ProjectionMatrix = Microsoft.DirectX.Matrix.PerspectiveFovLH(1.185f, 1.3f, 0.05f, 1000.0f);
 
 				// 25 FPS für LoadingScreen
 				Tron.Engine.MaxFPS = 25;

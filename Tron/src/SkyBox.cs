@@ -100,7 +100,7 @@ namespace Tron
 
 			SkyBoxVertices[12].m_Position	= new Vector3(-1.0f,  1.0f,  1.0f);
 			SkyBoxVertices[12].m_Color		= System.Drawing.Color.FromArgb(255, 255, 255, 255).ToArgb(); ;
-			SkyBoxVertices[12].m_TexCoords	= new Vector2((float)0, (float)1);
+			SkyBoxVertices[12].m_TexCoords	= new Vector2(0.0f, 1.0f);
 				
 			SkyBoxVertices[13].m_Position	= new Vector3(-1.0f,  1.0f, -1.0f);
 			SkyBoxVertices[13].m_Color		= System.Drawing.Color.FromArgb(255, 255, 255, 255).ToArgb(); ;

@@ -143,7 +143,7 @@ namespace Tron
 					// one time initialization
 					if(m_Active == false)
 					{
-						m_FPSFactor = 1.0f / (float)m_FPS;
+						m_FPSFactor = 1.0f / m_FPS;
 						m_Active = true;
 					}
 
@@ -151,7 +151,7 @@ namespace Tron
 					if(time >= m_FPSFactor)
 					{
 						m_ActiveFrame++;
-						m_FPSFactor += 1.0f / (float)m_FPS;// next interval
+						m_FPSFactor += 1.0f / m_FPS;// next interval
 					}				
 				
 					// reset or increase frame count and check for end of movie

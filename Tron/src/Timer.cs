@@ -62,7 +62,7 @@ namespace Tron
 			}
 			else
 			{
-				m_FPS = ( float ) ( 1000 / dif );
+				m_FPS = 1000 / dif;
 				m_FrameTime = 0.001f * dif;
 			}
 				
@@ -75,7 +75,7 @@ namespace Tron
 				if( !m_Initialized )
 					throw new Exception( "Timer not initialized!" );
 				QueryPerformanceCounter( ref m_CurrentTime );
-				m_ElapsedMilliseconds = (double) ( ( m_CurrentTime - m_LastTime ) / (double) m_TicksPerSecond ) * 1000;
+				m_ElapsedMilliseconds = ( ( m_CurrentTime - m_LastTime ) / (double) m_TicksPerSecond ) * 1000;
 				m_LastTime = m_CurrentTime;
 				return m_ElapsedMilliseconds;
 			}
@@ -88,7 +88,7 @@ namespace Tron
 				if( !m_Initialized )
 					throw new Exception( "Timer not initialized!" ); 
 				QueryPerformanceCounter( ref m_CurrentTime );
-				m_ElapsedSeconds = (double) ( ( m_CurrentTime - m_LastTime ) / (double) m_TicksPerSecond );
+				m_ElapsedSeconds = ( m_CurrentTime - m_LastTime ) / (double) m_TicksPerSecond;
 				m_LastTime = m_CurrentTime;
 				return m_ElapsedSeconds;
 			}
