@@ -248,7 +248,7 @@ namespace LorveRo
             Engine.DisableAlphaBlending();
 
             // Szenen-Surface beenden
-            Engine.EndScene(m_RenderSurface, 0);
+            Engine.EndScene(m_RenderSurface, EndSceneFlags.None);
 
             // Szene ein zweites mal neurendern ...
             Engine.BeginScene(Color.Black);

@@ -137,7 +137,7 @@ namespace LorveRo
 			Engine.EnableAlphablending(Microsoft.DirectX.Direct3D.Blend.SourceColor, Microsoft.DirectX.Direct3D.Blend.BlendFactor);
 			Engine.DisableAlphaBlending();
 
-			Engine.EndScene(m_RenderSurface, 0);
+			Engine.EndScene(m_RenderSurface, EndSceneFlags.None);
 
 
 			Engine.BeginScene(Color.Black);

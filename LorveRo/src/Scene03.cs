@@ -35,7 +35,7 @@ namespace LorveRo
 
 			m_Film.Texture	= ResMan.GetTexture("FILM");
 
-			for(int i=0; i<450; ++i)
+			for(int i=0; i<m_BlueGlow.Length; ++i)
 			{
 				m_BlueGlow[i] = new Tron.Sprite();
 				m_BlueGlow[i].Texture = ResMan.GetTexture("BLUEGLOW");
@@ -104,7 +104,7 @@ namespace LorveRo
 			Engine.EnableAlphablending(Microsoft.DirectX.Direct3D.Blend.SourceColor, Microsoft.DirectX.Direct3D.Blend.BlendFactor);
 			m_Film.RenderWithSpin(Globals.TIME);
 
-			for(int i=0; i<450; ++i)
+			for(int i=0; i<m_BlueGlow.Length; ++i)
 			{
 				m_BlueGlow[i].Position = new Vector3(m_BlueGlow[i].Position.X,
 					m_BlueGlow[i].Position.Y+speed, m_BlueGlow[i].Position.Z);
@@ -125,7 +125,7 @@ namespace LorveRo
 			Render2D();
 
 			Engine.DisableAlphaBlending();
-			Engine.EndScene(m_RenderSurface, 0);
+			Engine.EndScene(m_RenderSurface, EndSceneFlags.None);
 
 			Engine.BeginScene(Color.Black);
 

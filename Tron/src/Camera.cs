@@ -319,7 +319,7 @@ namespace Tron
 
 			switch(firstKey.Type)
 			{
-				case 0: // linear move and look
+				case (int)KeyframeType.Straight: // linear move and look
 				nextKeyIndex = (firstKeyIndex == keyFrames.Count-1) ? firstKeyIndex : firstKeyIndex+1; // set the index of second key (check to see if its the last key)
 
 				KeyFrame nextKey = (KeyFrame)keyFrames[nextKeyIndex]; //set second key (either next or the same for the last key)
@@ -347,7 +347,7 @@ namespace Tron
 
 				return this;
 
-				case 1: // follow curve
+				case (int)KeyframeType.Curved: // follow curve
 				if(time > firstKey.Time + firstKey.CurveRunTime) // stop at the key position
 					return this;
 

@@ -287,9 +287,9 @@ namespace Tron
 		{ 
 			StringBuilder str = new System.Text.StringBuilder(); 
 
-			if(flags != 0) 
+			if(flags != EndSceneFlags.None) 
 			{ 
-				if((1 & (int)flags) == 1) 
+				if((flags & EndSceneFlags.Cinematic) == EndSceneFlags.Cinematic) 
 				{ 
 					m_UpperCinemaLine.Begin(SpriteFlags.None); 
 					m_UpperCinemaLine.Draw(m_CinemaTexture, 
@@ -302,7 +302,7 @@ namespace Tron
 					m_UpperCinemaLine.End(); 
 				} 
 
-				if((16 & (int)flags) == 16) 
+				if((flags & EndSceneFlags.ShowInfo) == EndSceneFlags.ShowInfo) 
 				{ 
 					Text.DrawText("FPS: " + Timer.FPS, 1, 1, Color.White); 
 					Text.DrawText("FRAMETIME: " + Timer.FrameTime, 1, 15, Color.White); 
