@@ -88,9 +88,7 @@ namespace LorveRo
             Engine.SetupCamera(m_Camera.FollowPath(Globals.TIME, "PATH01"));
 
             // Da das Licht sich bewegen kann, die passenden Perspektive setzen.
-            Light l = Engine.GetLight("LIGHT");
-            DirectionalLight dl = (DirectionalLight)l;
-            dl.Direction = m_Camera.LookAt - m_Camera.Position;
+            ((DirectionalLight)Engine.GetLight("LIGHT")).Direction = m_Camera.LookAt - m_Camera.Position;
 
             Engine.SetupLights();
 

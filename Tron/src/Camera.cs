@@ -192,11 +192,7 @@ namespace Tron
 
 		public KeyFrame Clone()
 		{
-			KeyFrame clone = new KeyFrame();
-
-			clone = (KeyFrame)this.MemberwiseClone();
-
-			return clone;
+			return (KeyFrame)this.MemberwiseClone();
 		}
 	}
 

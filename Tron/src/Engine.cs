@@ -357,7 +357,7 @@ namespace Tron
 			Surface s; 
 			for(int i = 1; i < 10000; ++i) 
 			{ 
-				string name = "Shot"+i.ToString()+".jpg";; 
+				string name = "Shot"+i.ToString()+".jpg"; 
 				if(!(System.IO.File.Exists(name))) 
 				{ 
 					s = m_DeviceD3D.GetBackBuffer(0, 0, BackBufferType.Mono); 

@@ -87,7 +87,6 @@ namespace Tron
 			m_Position	= new Vector3( 0,0,0 );
 			m_Direction	= new Vector3( 0,0,0 );
 			m_Size		= new Vector3( 1,1,1 );
-			m_World		= new Matrix();
 			m_World = Matrix.Translation( m_Position );
 			m_XAxis = new Vector3( 0,0,0 );
 			m_YAxis = new Vector3( 0,0,0 );

@@ -37,15 +37,15 @@ namespace Tron
 				{
 					Color color = bmp.GetPixel(x,y);
 					if(	( color.R == transparent.R ) &&
-						( bmp.GetPixel(x,y).G == transparent.G ) &&
-						( bmp.GetPixel(x,y).B == transparent.B ) )
+						( color.G == transparent.G ) &&
+						( color.B == transparent.B ) )
 						continue;
 					index = x + y * bmp.Width;
 					input[index].Active = true;
 					input[index].X = x - width;
                     input[index].Y = y - height;
 					input[index].Z = 0;
-					input[index].Color = bmp.GetPixel( x,y );
+					input[index].Color = color;
 				}
 			}
 			bmp.Dispose();

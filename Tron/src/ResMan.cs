@@ -64,8 +64,7 @@ namespace Tron
 		///////////////////////////////////////////////////////////////////////////////////
 		public static void LoadTextureCubic( string name, string file)
 		{
-			CubeTexture tex = null;
-			tex = TextureLoader.FromCubeFile(Engine.DeviceD3D, file);
+			CubeTexture tex = TextureLoader.FromCubeFile(Engine.DeviceD3D, file);
 
 			if(!m_TexturesCubic.ContainsKey(name))
 			{
@@ -85,8 +84,7 @@ namespace Tron
 		///////////////////////////////////////////////////////////////////////////////////
 		public static void LoadTextureAlpha(string name, string file, Color alphaColor)
 		{
-			Texture tex = null;
-			tex = TextureLoader.FromFile(Engine.DeviceD3D, file, 0, 0, 0, Usage.None, Format.Unknown, Pool.Managed, Filter.None, Filter.None, alphaColor.ToArgb());
+			Texture tex = TextureLoader.FromFile(Engine.DeviceD3D, file, 0, 0, 0, Usage.None, Format.Unknown, Pool.Managed, Filter.None, Filter.None, alphaColor.ToArgb());
 			
 			if(!m_Textures.ContainsKey(name))
 			{

@@ -284,9 +284,8 @@ namespace Tron
 				}
 				else if (time >= (m_FadeTimeEnd + m_FadeStayStill) && m_FadeOut)
 				{
-					float dur = m_FadeDuration;
-					float dur1 = (time - (m_FadeTimeEnd + m_FadeStayStill)) / dur;
-					Alpha = 255f - (255f *  dur1);
+					float dur = (time - (m_FadeTimeEnd + m_FadeStayStill)) / m_FadeDuration;
+					Alpha = 255f - (255f *  dur);
 
 					m_Vertices[0].X = m_Position.X; m_Vertices[0].Y = m_Position.Y;
 					m_Vertices[0].Color = Color.FromArgb((int)Alpha,(int)Alpha,(int)Alpha).ToArgb();
