@@ -280,32 +280,32 @@ namespace LorveRo
 		
 		private static void InitCameraPath()
 		{
-			KeyFrame m_key = new KeyFrame();
+			KeyFrame key = new KeyFrame();
 			m_Camera.CreatePath("PATH01");
 			
-			m_key.Type = (int)KeyframeType.Straight;
-			m_key.Time = 154.7f;
-			m_key.Translation = new Vector3(0, 0, - 0.4f);
+			key.Type = (int)KeyframeType.Straight;
+			key.Time = 154.7f;
+			key.Translation = new Vector3(0, 0, - 0.4f);
 
-			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", key.Clone());
 			
-			m_key.Type = (int)KeyframeType.Straight;
-			m_key.Time = 159.7f;
-			m_key.Translation = new Vector3(0, 0, - 2.0f);
+			key.Type = (int)KeyframeType.Straight;
+			key.Time = 159.7f;
+			key.Translation = new Vector3(0, 0, - 2.0f);
 
-			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", key.Clone());
 			
-			m_key.Type = (int)KeyframeType.Straight;
-			m_key.Time = 211.0f;
-			m_key.Translation = new Vector3(0, 0, - 2.0f);
+			key.Type = (int)KeyframeType.Straight;
+			key.Time = 211.0f;
+			key.Translation = new Vector3(0, 0, - 2.0f);
 
-			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", key.Clone());
 			
-			m_key.Type = (int)KeyframeType.Straight;
-			m_key.Time = 223.0f;
-			m_key.Translation = new Vector3(0, 0, - 500.0f);
+			key.Type = (int)KeyframeType.Straight;
+			key.Time = 223.0f;
+			key.Translation = new Vector3(0, 0, - 500.0f);
 
-			m_Camera.AddKeyFrame("PATH01", m_key.Clone());
+			m_Camera.AddKeyFrame("PATH01", key.Clone());
 		}
 		
 		public static void InitGreetingsPath()

@@ -23,7 +23,7 @@ namespace Tron
 		private static float m_CinemaBorderHeight = 0.0f; 
 		private static Hashtable m_Lights = new Hashtable(); 
 		private static Matrix m_ProjectionMatrix; 
-		private static int m_MaxFPS = 25; //fps limiter 
+		private static int m_MinFrameTime = 25; //fps limiter 
 
 		//properties 
 		public static Device DeviceD3D 
@@ -53,8 +53,8 @@ namespace Tron
 
 		public static int MaxFPS 
 		{ 
-			get{return 1000/m_MaxFPS;} 
-			set{m_MaxFPS = 1000/value;} 
+			get{return 1000/m_MinFrameTime;} 
+			set{m_MinFrameTime = 1000/value;} 
 		} 
 
 		//methods 
@@ -402,7 +402,7 @@ namespace Tron
 
 		public static void LimiterFPS(float loopStartTime) 
 		{ 
-			do{} while(Environment.TickCount - loopStartTime < m_MaxFPS); 
+			do{} while(Environment.TickCount - loopStartTime < m_MinFrameTime); 
 		} 
 
 		/***** ENVIRONMENT MAPPING *****/

@@ -8,7 +8,7 @@ namespace Tron
 	using System.Resources;
 	using System.Collections;
 
-	#region Spirit2D
+	#region Sprite2D
 	/// <summary>
 	/// Represent a sprite in 2D also can be used in rectangle picture from Picture it can be set to be fadeable 
 	/// </summary>
@@ -155,10 +155,10 @@ namespace Tron
 
 		public void RenderSecond(float time)
 		{
-			IDictionaryEnumerator enmerator = m_TimeContainer.GetEnumerator();
-			while(enmerator.MoveNext())
+			IDictionaryEnumerator enumerator = m_TimeContainer.GetEnumerator();
+			while(enumerator.MoveNext())
 			{
-				float otime = (float)Convert.ToDouble(enmerator.Value);
+				float otime = (float)Convert.ToDouble(enumerator.Value);
 				if(time >= (otime - m_TimeToShow) 
 					&& time < otime)
 				{
